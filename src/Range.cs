@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.SMX.Core
+{
+	public class Range
+	{
+		public class AtomRange
+		{
+			public double Start { get; private set; }
+			public double End { get; private set; }
+
+			public AtomRange(double start, double end)
+			{
+				Start = start;
+				End = end;
+			}
+		}
+		public IEnumerable<AtomRange> SimpleRanges { get { return _atomRanges.Values; } }
+		private SortedDictionary<double, AtomRange> _atomRanges = new SortedDictionary<double, AtomRange>();
+
+		public Range()
+		{
+
+		}
+
+		public Range(double start, double end)
+		{
+			AddRange(start, end);
+		}
+
+		public void AddRange(double start, double end)
+		{
+			var startEps = start - Geometry.Eps;
+			var endEps = end + Geometry.Eps;
+			var hasContains = SimpleRanges.Any(r => (r.Start - Geometry.Eps <= start) && (end <= r.End + Geometry.Eps));
+			if(hasContains)
+			{
+				return;
+			}
+			var hasIntersecteds = SimpleRanges.Where(r => (startEps <= r.Start && r.Start <= endEps ) || (startEps <= r.End && r.End <= endEps)).ToArray();
+			AtomRange newAtomRange = null;
+			if(hasIntersecteds.Count() == 0)
+			{
+				newAtomRange = new AtomRange(start, end);
+			}
+			else
+			{
+				newAtomRange = new AtomRange(Math.Min(start, hasIntersecteds.Min(r => r.Start)), Math.Max(end, hasIntersecteds.Max(r => r.End)));
+			}
+			foreach(var intersected in hasIntersecteds)
+			{
+				_atomRanges.Remove(intersected.Start);
+			}
+			_atomRanges.Add(newAtomRange.Start, newAtomRange);
+		}
+
+		public void RemoveRange(double start, double end)
+		{
+			var hasContains = SimpleRanges.FirstOrDefault(r => (r.Start + Geometry.Eps <= start) && (end <= r.End - Geometry.Eps));
+			if(hasContains != null)
+			{
+				AtomRange range1 = new AtomRange(hasContains.Start, start);
+				AtomRange range2 = new AtomRange(end, hasContains.End);
+				_atomRanges.Remove(hasContains.Start);
+				_atomRanges.Add(range1.Start, range1);
+				_atomRanges.Add(range2.Start, range2);
+				return;
+			}
+			var insides = _atomRanges.Values.Where(r => (start - Geometry.Eps <= r.Start && r.End <= end + Geometry.Eps)).ToArray();
+			foreach(var i in insides)
+			{
+				_atomRanges.Remove(i.Start);
+			}
+			var hasLeftIntersected = SimpleRanges.FirstOrDefault(r => (r.Start + Geometry.Eps <= start) && (start <= r.End - Geometry.Eps));
+			if(hasLeftIntersected != null)
+			{
+				AtomRange range = new AtomRange(hasLeftIntersected.Start, start);
+				_atomRanges.Remove(hasLeftIntersected.Start);
+				_atomRanges.Add(range.Start, range);
+			}
+			var hasRightIntersected = SimpleRanges.FirstOrDefault(r => (r.Start + Geometry.Eps <= end) && (end <= r.End - Geometry.Eps));
+			if(hasRightIntersected != null)
+			{
+				AtomRange range = new AtomRange(end, hasRightIntersected.End);
+				_atomRanges.Remove(hasRightIntersected.Start);
+				_atomRanges.Add(range.Start, range);
+			}
+		}
+	}
+}
