@@ -1,6 +1,4 @@
 using Autodesk.SMX.Core.Schema;
-using Autodesk.SMX.Core.Schema.Bar;
-using Autodesk.SMX.Core.Schema.LoadCase;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

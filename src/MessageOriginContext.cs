@@ -1,0 +1,7 @@
+namespace Autodesk.SMX.Core
+{
+    public enum MessageOriginContext
+    {
+        Undefined
+    }
+}
