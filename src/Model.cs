@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
@@ -16,6 +17,32 @@ namespace Autodesk.SMX.Core
         }
 
         public SMXModel Data { get; private set; }
+
+        public static Model Load(string smxFile)
+        {
+            var version = SMXVersion.GetSmxVersion(smxFile);
+            var serializer = new XmlSerializer(SMXVersioning.CreateSmxObjectForVersion(version).GetType());
+            object smx;
+            using (var stream = File.OpenRead(smxFile))
+            {
+                smx = serializer.Deserialize(stream);
+            }
+
+            if (version != SMXVersion.LatestVersion)
+                smx = SMXVersioning.SmxConvertToVersion(smx, SMXVersion.LatestVersion);
+
+            return new Model((SMXModel)smx);
+        }
+
+        public void Save(string smxFile, SMXVersion version)
+        {
+            var smx = version == SMXVersion.LatestVersion ? Data : SMXVersioning.SmxConvertToVersion(Data, version);
+            var serializer = new XmlSerializer(smx.GetType());
+            using (var stream = File.Create(smxFile))
+            {
+                serializer.Serialize(stream, smx);
+            }
+        }
 
         public IEnumerable<Element> GetTable(ETable table)
         {

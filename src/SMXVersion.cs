@@ -61,6 +61,8 @@ namespace Autodesk.SMX.Core
 
         public static object DeepCopy(object input, Type outputElementType)
         {
+            if (input == null)
+                return null;
             if (input.GetType().Equals(outputElementType) && input is ICloneable) 
             {
                 return ((ICloneable)input).Clone();

@@ -403,6 +403,8 @@ namespace Autodesk.SMX.Core.Schema
             }
         }
         
+        public bool ShouldSerializeNodes() => Nodes != null && Nodes.Count > 0;
+
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public ObservableCollection<int> Nodes {
             get {
@@ -1251,6 +1253,8 @@ namespace Autodesk.SMX.Core.Schema
             this.selectedField = false;
         }
         
+        public bool ShouldSerializeNodes() => Nodes != null && Nodes.Count > 0;
+
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public ObservableCollection<int> Nodes {
             get {

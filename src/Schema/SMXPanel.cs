@@ -203,6 +203,8 @@ namespace Autodesk.SMX.Core.Schema {
             }
         }
         
+        public bool ShouldSerializeNodes() => Nodes != null && Nodes.Count > 0;
+
         /// <remarks/>
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public System.Collections.ObjectModel.ObservableCollection<int> Nodes {
@@ -312,6 +314,8 @@ namespace Autodesk.SMX.Core.Schema {
             }
         }
         
+        public bool ShouldSerializeTessellation() => Tessellation != null && Tessellation.Count > 0;
+
         /// <remarks/>
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public System.Collections.ObjectModel.ObservableCollection<int> Tessellation {

@@ -985,6 +985,8 @@ namespace Autodesk.SMX.Core.Schema
             }
         }
 
+        public bool ShouldSerializeStartReleases() => StartReleases != null && StartReleases.Count > 0;
+
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public System.Collections.ObjectModel.ObservableCollection<int> StartReleases
         {
@@ -997,6 +999,8 @@ namespace Autodesk.SMX.Core.Schema
                 this.startReleasesField = value;
             }
         }
+
+        public bool ShouldSerializeEndReleases() => EndReleases != null && EndReleases.Count > 0;
 
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public System.Collections.ObjectModel.ObservableCollection<int> EndReleases
@@ -1273,6 +1277,8 @@ namespace Autodesk.SMX.Core.Schema
         }
 
 
+        public bool ShouldSerializeStartReleases() => StartReleases != null && StartReleases.Count > 0;
+
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public System.Collections.ObjectModel.ObservableCollection<int> StartReleases
         {
@@ -1286,6 +1292,8 @@ namespace Autodesk.SMX.Core.Schema
             }
         }
 
+        public bool ShouldSerializeEndReleases() => EndReleases != null && EndReleases.Count > 0;
+
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public System.Collections.ObjectModel.ObservableCollection<int> EndReleases
         {
@@ -1298,6 +1306,8 @@ namespace Autodesk.SMX.Core.Schema
                 this.endReleasesField = value;
             }
         }
+
+        public bool ShouldSerializeTessellation() => Tessellation != null && Tessellation.Count > 0;
 
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public System.Collections.ObjectModel.ObservableCollection<int> Tessellation
