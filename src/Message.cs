@@ -127,7 +127,8 @@ namespace Autodesk.SMX.Core
             {
                 return new ExportMessage { Type = (Message.MessageType)Enum.Parse(typeof(Message.MessageType), txt[1], false),
                                            ExportMessageContent = (ExportMessage.ExportMessageType) Enum.Parse(typeof(ExportMessage.ExportMessageType), txt[2], false),
-                                           Table = (ETable) Enum.Parse(typeof(ETable), txt[3], false)};
+                                           Table = (ETable) Enum.Parse(typeof(ETable), txt[3], false),
+                                           Data = txt.Count() > 4 ? txt[4] : null};
             }  
             else if (txt[0] == typeof(TransferActionMessage).ToString())
             {

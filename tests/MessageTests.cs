@@ -39,16 +39,17 @@ public class MessageTests
     }
 
     [Fact]
-    public void AnExportMessageTravelsWithItsContentAndTable()
+    public void AnExportMessageTravelsWithItsContentTableAndData()
     {
         var message = RoundTrip<ExportMessage>(new ExportMessage
         {
             Type = Message.MessageType.Warning,
             ExportMessageContent = ExportMessage.ExportMessageType.SomeLoadTypesNotSupported,
-            Table = ETable.Loads
+            Table = ETable.Loads,
+            Data = "point loads only"
         });
-        Assert.Equal(new object[] { Message.MessageType.Warning, ExportMessage.ExportMessageType.SomeLoadTypesNotSupported, ETable.Loads },
-            new object[] { message.Type, message.ExportMessageContent, message.Table });
+        Assert.Equal(new object[] { Message.MessageType.Warning, ExportMessage.ExportMessageType.SomeLoadTypesNotSupported, ETable.Loads, "point loads only" },
+            new object[] { message.Type, message.ExportMessageContent, message.Table, message.Data });
     }
 
     [Fact]
