@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 
 namespace Autodesk.SMX.Core
 {
@@ -46,11 +47,20 @@ namespace Autodesk.SMX.Core
 	[Serializable]
 	public class IdMap1To1 : IndexedTable<IdMapElem>, IEnumerable<IdMapElem>
 	{
+		[field: NonSerialized]
 		public IndexedTableUniqueAccess<IdMapElem> BySmxId { get; private set; }
 
+		[field: NonSerialized]
 		public IndexedTableUniqueAccess<IdMapElem> ByNativeId { get; private set; }
 
 		public IdMap1To1()
+		{
+			BySmxId = AddUniqueIndex(idMapElem => idMapElem.SmxId);
+			ByNativeId = AddUniqueIndex(idMapElem => idMapElem.NativeId);
+		}
+
+		[OnDeserialized]
+		void OnDeserialized(StreamingContext context)
 		{
 			BySmxId = AddUniqueIndex(idMapElem => idMapElem.SmxId);
 			ByNativeId = AddUniqueIndex(idMapElem => idMapElem.NativeId);
@@ -109,11 +119,20 @@ namespace Autodesk.SMX.Core
 	[Serializable]
 	public class IdMap1ToN : IndexedTable<IdMapElem>, IEnumerable<IdMapElem>
 	{
+		[field: NonSerialized]
 		public IndexedTableNonuniqueAccess<IdMapElem> BySmxId { get; private set; }
 
+		[field: NonSerialized]
 		public IndexedTableUniqueAccess<IdMapElem> ByNativeId { get; private set; }
 
 		public IdMap1ToN()
+		{
+			BySmxId = AddNonuniqueIndex(idMapElem => idMapElem.SmxId);
+			ByNativeId = AddUniqueIndex(idMapElem => idMapElem.NativeId);
+		}
+
+		[OnDeserialized]
+		void OnDeserialized(StreamingContext context)
 		{
 			BySmxId = AddNonuniqueIndex(idMapElem => idMapElem.SmxId);
 			ByNativeId = AddUniqueIndex(idMapElem => idMapElem.NativeId);
@@ -145,11 +164,20 @@ namespace Autodesk.SMX.Core
 	[Serializable]
 	public class IdMapNTo1 : IndexedTable<IdMapElem>, IEnumerable<IdMapElem>
 	{
+		[field: NonSerialized]
 		public IndexedTableUniqueAccess<IdMapElem> BySmxId { get; private set; }
 
+		[field: NonSerialized]
 		public IndexedTableNonuniqueAccess<IdMapElem> ByNativeId { get; private set; }
 
 		public IdMapNTo1()
+		{
+			BySmxId = AddUniqueIndex(idMapElem => idMapElem.SmxId);
+			ByNativeId = AddNonuniqueIndex(idMapElem => idMapElem.NativeId);
+		}
+
+		[OnDeserialized]
+		void OnDeserialized(StreamingContext context)
 		{
 			BySmxId = AddUniqueIndex(idMapElem => idMapElem.SmxId);
 			ByNativeId = AddNonuniqueIndex(idMapElem => idMapElem.NativeId);
@@ -181,11 +209,20 @@ namespace Autodesk.SMX.Core
 	[Serializable]
 	public class IdMapNToN : IndexedTable<IdMapElem>, IEnumerable<IdMapElem>
 	{
+		[field: NonSerialized]
 		public IndexedTableNonuniqueAccess<IdMapElem> BySmxId { get; private set; }
 
+		[field: NonSerialized]
 		public IndexedTableNonuniqueAccess<IdMapElem> ByNativeId { get; private set; }
 
 		public IdMapNToN()
+		{
+			BySmxId = AddNonuniqueIndex(idMapElem => idMapElem.SmxId);
+			ByNativeId = AddNonuniqueIndex(idMapElem => idMapElem.NativeId);
+		}
+
+		[OnDeserialized]
+		void OnDeserialized(StreamingContext context)
 		{
 			BySmxId = AddNonuniqueIndex(idMapElem => idMapElem.SmxId);
 			ByNativeId = AddNonuniqueIndex(idMapElem => idMapElem.NativeId);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text;
 
 namespace Autodesk.SMX.Core
@@ -13,6 +14,14 @@ namespace Autodesk.SMX.Core
 		[NonSerialized]
 		Dictionary<MemberInfo, IndexedTableIndex<T>> _indexes = new Dictionary<MemberInfo, IndexedTableIndex<T>>();
 		protected HashSet<T> _elements = new HashSet<T>();
+
+		[OnDeserialized]
+		void OnDeserialized(StreamingContext context)
+		{
+			// indexes are not serialized: the derived tables add them again, so the set must hold its elements first
+			_elements.OnDeserialization(this);
+			_indexes = new Dictionary<MemberInfo, IndexedTableIndex<T>>();
+		}
 
 		public int Count
 		{

@@ -192,7 +192,7 @@ namespace Autodesk.SMX.Core
 
         public static bool operator ==(SMXVersion a, SMXVersion b) 
         { 
-            return a.Equals(b);
+            return Equals(a, b);
         }
 
         public static bool operator !=(SMXVersion a, SMXVersion b)

@@ -45,8 +45,8 @@ namespace Autodesk.SMX.Core
             
             if (parts.Count() > 1)
             {
-                Enum.TryParse<ActionKind>(parts[0], out kind);
-                Enum.TryParse<ETable>(parts[1], out affectedTable);
+                if (Enum.TryParse<ActionKind>(parts[0], out var parsedKind)) kind = parsedKind;
+                if (Enum.TryParse<ETable>(parts[1], out var parsedTable)) affectedTable = parsedTable;
             }
             List<int> baseSmxIds = new List<int>();
             List<int> incomingSmxIds = new List<int>();

@@ -22,7 +22,7 @@ public class UpdateAspectSelection
 
     public static UpdateAspectSelection LoadFromRegistry()
     {
-        var key = Registry.CurrentUser.OpenSubKey(@"Software\Autodesk\Structural\SmxTestAspectSelection");
+        using var key = Registry.CurrentUser.OpenSubKey(@"Software\Autodesk\Structural\SmxTestAspectSelection");
         if (key != null)
         {
             return new UpdateAspectSelection

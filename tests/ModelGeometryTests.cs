@@ -35,8 +35,15 @@ public class ModelGeometryTests
         Assert.Same(second, smx.GetExistingNode(new Point3D(10, 0, Geometry.Eps / 2)));
         Assert.Null(smx.GetExistingNode(new Point3D(10, 0, 0.01)));
 
+        smx.Panels.Add(new Panel { Faces = { new Contour { Nodes = { 98, 99 } } } });
         var bounds = smx.GetBoundingBox();
         Assert.Equal(new[] { 0.0, 0, 0, 10, 60, 0 }, new[] { bounds.MinPoint.X, bounds.MinPoint.Y, bounds.MinPoint.Z, bounds.MaxPoint.X, bounds.MaxPoint.Y, bounds.MaxPoint.Z });
+
+        smx.Bars.Clear();
+        smx.Nodes.Clear();
+        Assert.Empty(smx.GetElementsIntersectBox<Bar>(Box(-1, -1, -1, 11, 70, 1)));
+        Assert.Empty(smx.GetElementsInBox<Node>(Box(-1, -1, -1, 11, 70, 1)));
+        Assert.True(smx.GetBoundingBox().IsEmpty);
     }
 
     [Fact]

@@ -252,6 +252,7 @@ public class SMXModelTests
     {
         var face = Contour(1, 2, 3, 4);
         face.Curves.Add(new Curve { StartNode = 2, EndNode = 3, Tessellation = { 2, 10, 11, 3 } });
+        face.Curves.Add(new Curve { StartNode = 4, EndNode = 1 });
         var panel = new Panel { Faces = { face, Contour(5, 6, 7) }, Holes = { Contour(8, 9, 10) } };
 
         Assert.Equal(new[] { 1, 2, 10, 11, 3, 4 }, face.GetNodesWithTessellation());

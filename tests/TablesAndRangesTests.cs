@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using Autodesk.SMX.Core;
 using Xunit;
 
@@ -51,6 +53,16 @@ public class TablesAndRangesTests
         Assert.Equal(new[] { new IdMapElem(1, 20) }, map);
         Assert.Equal(1, map.ByNativeId[20].SmxId);
         Assert.False(map.BySmxId.ContainsKey(2));
+
+        var formatter = new BinaryFormatter();
+        var stream = new MemoryStream();
+        formatter.Serialize(stream, map);
+        stream.Position = 0;
+        var copy = (IdMap1To1)formatter.Deserialize(stream);
+        copy.AddMap(2, 20);
+        Assert.Equal(new[] { new IdMapElem(2, 20) }, copy);
+        Assert.Equal(2, copy.ByNativeId[20].SmxId);
+
         map.RemovElementOfNativeId(20);
         Assert.Empty(map);
     }

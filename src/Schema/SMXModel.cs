@@ -480,10 +480,16 @@ namespace Autodesk.SMX.Core.Schema
             => HandleCollectionChange(sender, e, LoadsById, _idManagerLoads);
 
         private void LoadCombinations_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e) 
-            => HandleCollectionChange(sender, e, LoadCombinationsById, _idManagerLoadCasesAndCombinations);
+        {
+            HandleCollectionChange(sender, e, LoadCombinationsById, _idManagerLoadCasesAndCombinations);
+            if (e.Action == NotifyCollectionChangedAction.Reset) _idManagerLoadCasesAndCombinations.RegisterIds(LoadCasesById.Keys);
+        }
 
         private void LoadCases_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e) 
-            => HandleCollectionChange(sender, e, LoadCasesById, _idManagerLoadCasesAndCombinations);
+        {
+            HandleCollectionChange(sender, e, LoadCasesById, _idManagerLoadCasesAndCombinations);
+            if (e.Action == NotifyCollectionChangedAction.Reset) _idManagerLoadCasesAndCombinations.RegisterIds(LoadCombinationsById.Keys);
+        }
 
         private void Materials_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
             => HandleCollectionChange(sender, e, MaterialsById, _idManagerMaterials);
@@ -518,6 +524,7 @@ namespace Autodesk.SMX.Core.Schema
         private void Panels_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             HandleCollectionChange(sender, e, PanelsById, _idManagerBarsPanels);
+            if (e.Action == NotifyCollectionChangedAction.Reset) _idManagerBarsPanels.RegisterIds(BarsById.Keys);
             HandleGeomElemCollectionChange((ObservableCollection<Panel>)sender, e, panel => panel.GetBox3D(this));
         }
 
@@ -530,6 +537,7 @@ namespace Autodesk.SMX.Core.Schema
         private void Bars_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             HandleCollectionChange(sender, e, BarsById, _idManagerBarsPanels);
+            if (e.Action == NotifyCollectionChangedAction.Reset) _idManagerBarsPanels.RegisterIds(PanelsById.Keys);
             HandleGeomElemCollectionChange((ObservableCollection<Bar>)sender, e, bar => bar.GetBox3D(this));
         }
 
@@ -596,6 +604,12 @@ namespace Autodesk.SMX.Core.Schema
                     foreach (var removedElem in e.OldItems.Cast<T>())
                     {
                         RemoveElementFromTree(removedElem);
+                    }
+                    break;
+                case NotifyCollectionChangedAction.Reset:
+                    foreach (var clearedElem in _geomElems2OctNode.Keys.OfType<T>().ToList())
+                    {
+                        RemoveElementFromTree(clearedElem);
                     }
                     break;
                 default:
@@ -1063,9 +1077,9 @@ namespace Autodesk.SMX.Core.Schema
         public Box3D GetBoundingBox()
         {
             var result = new Box3D(Array.Empty<Point3D>());
-            foreach (var bar in Bars)
+            foreach (var bar in Bars.Where(_geomElems2OctNode.ContainsKey))
                 result.ExtendBy(_geomElems2OctNode[bar].Box);
-            foreach (var panel in Panels)
+            foreach (var panel in Panels.Where(_geomElems2OctNode.ContainsKey))
                 result.ExtendBy(_geomElems2OctNode[panel].Box);
             return result;
         }

@@ -227,6 +227,7 @@ namespace Autodesk.SMX.Core.Schema {
                 if (allCurves.ContainsKey(nodeId))
                 {
                     var curve = allCurves[nodeId];
+                    AddNode(nodes, ref lastNodeId, nodeId);
                     if(curve.Tessellation != null)
                     {
                         if(curve.Tessellation.Count == 0)
