@@ -100,22 +100,22 @@ namespace Autodesk.SMX.Core
                 if (collBNativeKeys.Count > 0)
                 {
                     string sm3Id = collBKeyValues.Key;
-                    List<int> baseSmxIds = collBKeyValues.Value.Select(getId).ToList();
+                    List<int> incomingSmxIds = collBKeyValues.Value.Select(getId).ToList();
 
-                    List<int> incomingSmxIds = new List<int>();
+                    List<int> baseSmxIds = new List<int>();
 
                     //unify all collaA's lists
                     foreach (string key in collBNativeKeys)
                     {
-                        incomingSmxIds.AddRange(collAByNativeId[key].Select(getId));
+                        baseSmxIds.AddRange(collAByNativeId[key].Select(getId));
                     }
 
                     transferActions.Add(new TransferAction(
                                                 TransferAction.ActionKind.update,
                                                 table,
                                                 TransferAction.GroupByContext.NativeId,
-                                                incomingSmxIds,
                                                 baseSmxIds,
+                                                incomingSmxIds,
                                                 sm3Id
                                             ));
                 }
@@ -123,22 +123,22 @@ namespace Autodesk.SMX.Core
 
             foreach (var collBKeyValues in collBByForeignId)
             {
-                var collBNativeRows = collBKeyValues.Value;
-                var collAExternalRows = collBNativeRows.Where(e => !transferActions.ContainsActionFromIncomingSmxId(table, e.Id));
+                var collBForeignRows = collBKeyValues.Value;
+                var collBNotUpdatedRows = collBForeignRows.Where(e => !transferActions.ContainsActionFromIncomingSmxId(table, e.Id));
 
-                if (collAExternalRows.Count() > 0)
+                if (collBNotUpdatedRows.Count() > 0)
                 {
                     string sm3Id = collBKeyValues.Key;
 
                     if (collAByExternalId.ContainsKey(sm3Id))
                     {
-                        List<Element> collBRows = collAByExternalId[sm3Id];
-                        var collBNotUpdatedRows = collBRows.Where(e => !transferActions.ContainsActionToBaseSmxId(table, e.Id));
+                        List<Element> collAForeignRows = collAByExternalId[sm3Id];
+                        var collANotUpdatedRows = collAForeignRows.Where(e => !transferActions.ContainsActionToBaseSmxId(table, e.Id));
 
-                        if (collBNotUpdatedRows.Count() > 0)
+                        if (collANotUpdatedRows.Count() > 0)
                         {
-                            List<int> incomingSmxIds = collAExternalRows.Select(getId).ToList();
-                            List<int> baseSmxIds = collBNotUpdatedRows.Select(getId).ToList();
+                            List<int> incomingSmxIds = collBNotUpdatedRows.Select(getId).ToList();
+                            List<int> baseSmxIds = collANotUpdatedRows.Select(getId).ToList();
 
                             transferActions.Add(new TransferAction(
                                                 TransferAction.ActionKind.update,
@@ -177,8 +177,8 @@ namespace Autodesk.SMX.Core
 
             foreach (var collBKeyValues in collBByForeignId)
             {
-                var collBNativeRows = collBKeyValues.Value;
-                var collBNotUpdatedRows = collBNativeRows.Where(e => !transferActions.ContainsActionFromIncomingSmxId(table, e.Id) && ((nativeIdSelector(e) == null || nativeIdSelector(e) == "-1") || equalContexts || this.baseModelEmpty)).ToList();
+                var collBForeignRows = collBKeyValues.Value;
+                var collBNotUpdatedRows = collBForeignRows.Where(e => !transferActions.ContainsActionFromIncomingSmxId(table, e.Id) && ((nativeIdSelector(e) == null || nativeIdSelector(e) == "-1") || equalContexts || this.baseModelEmpty)).ToList();
 
                 if (collBNotUpdatedRows.Count() > 0)
                 {
@@ -203,14 +203,14 @@ namespace Autodesk.SMX.Core
                 if (isToBeChanged)
                 {
                     string sm3Id = foreignIdSelector(element);
-                    List<int> baseSmxIds = new List<int>(new int[] { element.Id });
+                    List<int> incomingSmxIds = new List<int>(new int[] { element.Id });
 
                     transferActions.Add(new TransferAction(
                                                 TransferAction.ActionKind.insert,
                                                 table,
                                                 TransferAction.GroupByContext.None,
                                                 null,
-                                                baseSmxIds,
+                                                incomingSmxIds,
                                                 sm3Id
                                             ));
                 }
@@ -221,8 +221,8 @@ namespace Autodesk.SMX.Core
                 //Candidati al delete per sm3Id != null
                 foreach (var collAValues in collAByNativeId)
                 {
-                    var collABaseSmxid = collAValues.Value;
-                    var collANotDeletedRows = collABaseSmxid.Where(e => !transferActions.ContainsActionToBaseSmxId(table, e.Id) && this.nativeSelectionInIncoming.Contains(nativeIdSelector(e))).ToList();
+                    var collANativeRows = collAValues.Value;
+                    var collANotDeletedRows = collANativeRows.Where(e => !transferActions.ContainsActionToBaseSmxId(table, e.Id) && this.nativeSelectionInIncoming.Contains(nativeIdSelector(e))).ToList();
 
                     if (collANotDeletedRows.Count() > 0)
                     {
@@ -243,8 +243,8 @@ namespace Autodesk.SMX.Core
                 // Candidati al delete per sm3Id = null
                 foreach (var collAValues in collAByExternalId)
                 {
-                    var collABaseSmxid = collAValues.Value;
-                    var collANotDeletedRows = collABaseSmxid.Where(e => !transferActions.ContainsActionToBaseSmxId(table, e.Id)).ToList();
+                    var collAForeignRows = collAValues.Value;
+                    var collANotDeletedRows = collAForeignRows.Where(e => !transferActions.ContainsActionToBaseSmxId(table, e.Id)).ToList();
 
                     if (collANotDeletedRows.Count() > 0)
                     {
