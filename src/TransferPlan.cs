@@ -1,42 +1,45 @@
 namespace Autodesk.SMX.Core
 {
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using Autodesk.SMX.Core.Schema;
 
 public class TransferPlan
 {
      private const int AlmostWholeModelChangingUpdatesFactor = 5;
 
-    private System.Collections.Generic.List<TransferAction> actions;
+    private List<TransferAction> actions;
 
     private string baseIdName;
 
     private string incomingIdName;
 
-    private Autodesk.SMX.Core.Model baseModel;
+    private Model baseModel;
 
-    private Autodesk.SMX.Core.Model incomingModel;
+    private Model incomingModel;
 
-    private System.Collections.Generic.Dictionary<System.Tuple<Autodesk.SMX.Core.ETable, int>, TransferAction> actionsByIncomingSmxIdAndTable =
-        new System.Collections.Generic.Dictionary<System.Tuple<Autodesk.SMX.Core.ETable, int>, TransferAction>();
+    private Dictionary<Tuple<ETable, int>, TransferAction> actionsByIncomingSmxIdAndTable =
+        new Dictionary<Tuple<ETable, int>, TransferAction>();
 
-    private System.Collections.Generic.Dictionary<System.Tuple<Autodesk.SMX.Core.ETable, int>, TransferAction> actionsByBaseSmxIdAndTable =
-        new System.Collections.Generic.Dictionary<System.Tuple<Autodesk.SMX.Core.ETable, int>, TransferAction>();
+    private Dictionary<Tuple<ETable, int>, TransferAction> actionsByBaseSmxIdAndTable =
+        new Dictionary<Tuple<ETable, int>, TransferAction>();
 
-    public TransferPlan(string baseIdName, string incomingIdName, Autodesk.SMX.Core.Model baseModel, Autodesk.SMX.Core.Model incomingModel)
+    public TransferPlan(string baseIdName, string incomingIdName, Model baseModel, Model incomingModel)
     {
-        this.actions = new System.Collections.Generic.List<TransferAction>();
+        this.actions = new List<TransferAction>();
         this.baseIdName = baseIdName;
         this.incomingIdName = incomingIdName;
         this.baseModel = baseModel;
         this.incomingModel = incomingModel;
     }
 
-    public System.Collections.Generic.List<TransferAction> Actions => this.actions;
+    public List<TransferAction> Actions => this.actions;
 
-    public Autodesk.SMX.Core.Model BaseModel => this.baseModel;
+    public Model BaseModel => this.baseModel;
 
-    public Autodesk.SMX.Core.Model IncomingModel => this.incomingModel;
+    public Model IncomingModel => this.incomingModel;
 
     internal void Add(TransferAction transferAction)
     {
@@ -44,31 +47,31 @@ public class TransferPlan
         if (transferAction.IncomingSmxIds != null)
         {
             transferAction.IncomingSmxIds.ForEach(delegate(int id) {
-                this.actionsByIncomingSmxIdAndTable.Add(System.Tuple.Create(transferAction.AffectedTable, id), transferAction);
+                this.actionsByIncomingSmxIdAndTable.Add(Tuple.Create(transferAction.AffectedTable, id), transferAction);
             });
         }
 
         if (transferAction.BaseSmxIds != null)
         {
             transferAction.BaseSmxIds.ForEach(delegate(int id) {
-                this.actionsByBaseSmxIdAndTable.Add(System.Tuple.Create(transferAction.AffectedTable, id), transferAction);
+                this.actionsByBaseSmxIdAndTable.Add(Tuple.Create(transferAction.AffectedTable, id), transferAction);
             });
         }
     }
 
-    internal bool ContainsActionFromIncomingSmxId(Autodesk.SMX.Core.ETable table, int smxId)
+    internal bool ContainsActionFromIncomingSmxId(ETable table, int smxId)
     {
-        return this.actionsByIncomingSmxIdAndTable.ContainsKey(System.Tuple.Create(table, smxId));
+        return this.actionsByIncomingSmxIdAndTable.ContainsKey(Tuple.Create(table, smxId));
     }
 
-    internal bool ContainsActionToBaseSmxId(Autodesk.SMX.Core.ETable table, int smxId)
+    internal bool ContainsActionToBaseSmxId(ETable table, int smxId)
     {
-        return this.actionsByBaseSmxIdAndTable.ContainsKey(System.Tuple.Create(table, smxId));
+        return this.actionsByBaseSmxIdAndTable.ContainsKey(Tuple.Create(table, smxId));
     }
 
     public string CreateDescription()
     {
-        System.Text.StringBuilder line = new System.Text.StringBuilder();
+        StringBuilder line = new StringBuilder();
         foreach (var action in from a in this.actions
                                orderby a.AffectedTable
                                orderby a.Kind
@@ -114,26 +117,26 @@ public class TransferPlan
         return line;
     }
 
-    public Autodesk.SMX.Core.Schema.Element getIncomingEntity(TransferAction action)
+    public Element getIncomingEntity(TransferAction action)
     {
         return this.incomingModel.GetEntity(action.AffectedTable, action.IncomingSmxIds.Single());
     }
 
-    public System.Collections.Generic.IEnumerable<T> getIncomingEntities<T>(TransferAction action)
+    public IEnumerable<T> getIncomingEntities<T>(TransferAction action)
         where T : Element
     {
-        return action.IncomingSmxIds.Select(incomingSmxIds => (T)this.incomingModel.GetEntity(action.AffectedTable, incomingSmxIds)).ToList();
+        return action.IncomingSmxIds.Select(incomingSmxId => (T)this.incomingModel.GetEntity(action.AffectedTable, incomingSmxId)).ToList();
     }
 
-    public Autodesk.SMX.Core.Schema.Element getBaseEntity(TransferAction action)
+    public Element getBaseEntity(TransferAction action)
     {
         return this.baseModel.GetEntity(action.AffectedTable, action.BaseSmxIds.Single());
     }
 
-    public System.Collections.Generic.IEnumerable<T> getBaseEntities<T>(TransferAction action)
+    public IEnumerable<T> getBaseEntities<T>(TransferAction action)
         where T : Element
     {
-        return action.BaseSmxIds.Select(baseSmxIds => (T)this.baseModel.GetEntity(action.AffectedTable, baseSmxIds)).ToList();
+        return action.BaseSmxIds.Select(baseSmxId => (T)this.baseModel.GetEntity(action.AffectedTable, baseSmxId)).ToList();
     }
 
     public string getBaseEntityNativeId(TransferAction action)
@@ -149,17 +152,17 @@ public class TransferPlan
             return false;
         }
 
-        var supportedTables   = this.actions.Where(a => a.AffectedTable != Autodesk.SMX.Core.ETable.unknown && a.AffectedTable != Autodesk.SMX.Core.ETable.PointSupports && a.AffectedTable != Autodesk.SMX.Core.ETable.LoadCases && a.AffectedTable != Autodesk.SMX.Core.ETable.Loads).ToList();
-        var insertLoadCombos  = this.actions.Where(a => a.AffectedTable == Autodesk.SMX.Core.ETable.LoadCombinations && a.Kind == TransferAction.ActionKind.insert).ToList();
+        var supportedTables   = this.actions.Where(a => a.AffectedTable != ETable.unknown && a.AffectedTable != ETable.PointSupports && a.AffectedTable != ETable.LoadCases && a.AffectedTable != ETable.Loads).ToList();
+        var insertLoadCombos  = this.actions.Where(a => a.AffectedTable == ETable.LoadCombinations && a.Kind == TransferAction.ActionKind.insert).ToList();
 
         int tablesToBeChanged = supportedTables.Count - insertLoadCombos.Count;
 
         return supportedTables.Count(a => a.Kind == TransferAction.ActionKind.update) < tablesToBeChanged / AlmostWholeModelChangingUpdatesFactor;
     }
 
-    public System.Collections.Generic.List<string> getBaseEntitiesNativeIds(TransferAction action)
+    public List<string> getBaseEntitiesNativeIds(TransferAction action)
     {
-        return action.BaseSmxIds?.Select(baseSmxIds => ExternalParameters.GetSmxAttribute(this.baseModel.GetEntity(action.AffectedTable, baseSmxIds), this.baseIdName))
+        return action.BaseSmxIds?.Select(baseSmxId => ExternalParameters.GetSmxAttribute(this.baseModel.GetEntity(action.AffectedTable, baseSmxId), this.baseIdName))
                                  .Where(s => s != null).ToList();
     }
 
@@ -170,7 +173,7 @@ public class TransferPlan
             return "";
         }
 
-        return System.String.Join(" ", action.IncomingSmxIds.Select(incomingSmxIds => ExternalParameters.GetSmxAttribute(this.incomingModel.GetEntity(action.AffectedTable, incomingSmxIds), this.incomingIdName))
+        return string.Join(" ", action.IncomingSmxIds.Select(incomingSmxId => ExternalParameters.GetSmxAttribute(this.incomingModel.GetEntity(action.AffectedTable, incomingSmxId), this.incomingIdName))
                                                    .Where(s => s != null));
     }
 
@@ -192,9 +195,9 @@ public class TransferPlan
         }
     }
 
-    public void RestrictChangesToBaseNativeIds(System.Collections.Generic.IEnumerable<string> nativeBaseSelection)
+    public void RestrictChangesToBaseNativeIds(IEnumerable<string> nativeBaseSelection)
     {
-        var selectionSet = new System.Collections.Generic.HashSet<string>(nativeBaseSelection);
+        var selectionSet = new HashSet<string>(nativeBaseSelection);
         this.actions.RemoveAll(a => a.BaseSmxIds == null || a.BaseSmxIds.Count == 0 || !this.getBaseEntitiesNativeIds(a).Any(nativeId => selectionSet.Contains(nativeId)));
     }
 }
