@@ -18,7 +18,7 @@ namespace Autodesk.SMX.Core
 
         internal static object CreateSmxObjectForVersion(SMXVersion version)
         {
-            var smxType = System.Linq.Enumerable.FirstOrDefault(_versions, vi => vi.Version==version);
+            var smxType = _versions.FirstOrDefault(vi => vi.Version==version);
             if (smxType != null)
                 return smxType.SMXType.GetConstructor(new Type[0]).Invoke(new object[0]);
 
@@ -27,7 +27,7 @@ namespace Autodesk.SMX.Core
 
         internal static SMXConverter GetSmxConverterForVersion(SMXVersion version)
         {
-            var converter =System.Linq.Enumerable.FirstOrDefault(_versions, vi => vi.Version == version);
+            var converter = _versions.FirstOrDefault(vi => vi.Version == version);
             if (converter != null)
                 return (SMXConverter) converter.SMXConverterType.GetConstructor(new Type[0]).Invoke(new object[0]);
 
@@ -69,7 +69,7 @@ namespace Autodesk.SMX.Core
             }
             else if (input.GetType().IsClass) 
             {
-                var output = (object) outputElementType.GetConstructor(new Type[0]).Invoke(new object[0]);
+                var output = outputElementType.GetConstructor(new Type[0]).Invoke(new object[0]);
                 DeepCopyProperties(input, output);
                 return output;
             }
@@ -132,12 +132,12 @@ namespace Autodesk.SMX.Core
     {
         public override object ConvertFrom(object input)
         {
-            var outputSmxModel = new Autodesk.SMX.Core.Schema.SMXModel();
+            var outputSmxModel = new Schema.SMXModel();
             DeepCopyProperties(input, outputSmxModel);
 
-            var ids = new System.Collections.Generic.HashSet<int>();
-            int highestId = System.Linq.Enumerable.Any(outputSmxModel.Panels)
-                ? System.Linq.Enumerable.Max(outputSmxModel.Panels, p => p.Id)
+            var ids = new HashSet<int>();
+            int highestId = outputSmxModel.Panels.Any()
+                ? outputSmxModel.Panels.Max(p => p.Id)
                 : 0;
             foreach(var p in outputSmxModel.Panels)
             {
