@@ -39,17 +39,17 @@ namespace Autodesk.SMX.Core
 			{
 				return;
 			}
-			var hasIntersecteds = SimpleRanges.Where(r => (startEps <= r.Start && r.Start <= endEps ) || (startEps <= r.End && r.End <= endEps)).ToArray();
+			var intersecteds = SimpleRanges.Where(r => (startEps <= r.Start && r.Start <= endEps ) || (startEps <= r.End && r.End <= endEps)).ToArray();
 			AtomRange newAtomRange = null;
-			if(hasIntersecteds.Count() == 0)
+			if(intersecteds.Count() == 0)
 			{
 				newAtomRange = new AtomRange(start, end);
 			}
 			else
 			{
-				newAtomRange = new AtomRange(Math.Min(start, hasIntersecteds.Min(r => r.Start)), Math.Max(end, hasIntersecteds.Max(r => r.End)));
+				newAtomRange = new AtomRange(Math.Min(start, intersecteds.Min(r => r.Start)), Math.Max(end, intersecteds.Max(r => r.End)));
 			}
-			foreach(var intersected in hasIntersecteds)
+			foreach(var intersected in intersecteds)
 			{
 				_atomRanges.Remove(intersected.Start);
 			}
@@ -58,12 +58,12 @@ namespace Autodesk.SMX.Core
 
 		public void RemoveRange(double start, double end)
 		{
-			var hasContains = SimpleRanges.FirstOrDefault(r => (r.Start + Geometry.Eps <= start) && (end <= r.End - Geometry.Eps));
-			if(hasContains != null)
+			var containing = SimpleRanges.FirstOrDefault(r => (r.Start + Geometry.Eps <= start) && (end <= r.End - Geometry.Eps));
+			if(containing != null)
 			{
-				AtomRange range1 = new AtomRange(hasContains.Start, start);
-				AtomRange range2 = new AtomRange(end, hasContains.End);
-				_atomRanges.Remove(hasContains.Start);
+				AtomRange range1 = new AtomRange(containing.Start, start);
+				AtomRange range2 = new AtomRange(end, containing.End);
+				_atomRanges.Remove(containing.Start);
 				_atomRanges.Add(range1.Start, range1);
 				_atomRanges.Add(range2.Start, range2);
 				return;
@@ -73,18 +73,18 @@ namespace Autodesk.SMX.Core
 			{
 				_atomRanges.Remove(i.Start);
 			}
-			var hasLeftIntersected = SimpleRanges.FirstOrDefault(r => (r.Start + Geometry.Eps <= start) && (start <= r.End - Geometry.Eps));
-			if(hasLeftIntersected != null)
+			var leftIntersected = SimpleRanges.FirstOrDefault(r => (r.Start + Geometry.Eps <= start) && (start <= r.End - Geometry.Eps));
+			if(leftIntersected != null)
 			{
-				AtomRange range = new AtomRange(hasLeftIntersected.Start, start);
-				_atomRanges.Remove(hasLeftIntersected.Start);
+				AtomRange range = new AtomRange(leftIntersected.Start, start);
+				_atomRanges.Remove(leftIntersected.Start);
 				_atomRanges.Add(range.Start, range);
 			}
-			var hasRightIntersected = SimpleRanges.FirstOrDefault(r => (r.Start + Geometry.Eps <= end) && (end <= r.End - Geometry.Eps));
-			if(hasRightIntersected != null)
+			var rightIntersected = SimpleRanges.FirstOrDefault(r => (r.Start + Geometry.Eps <= end) && (end <= r.End - Geometry.Eps));
+			if(rightIntersected != null)
 			{
-				AtomRange range = new AtomRange(end, hasRightIntersected.End);
-				_atomRanges.Remove(hasRightIntersected.Start);
+				AtomRange range = new AtomRange(end, rightIntersected.End);
+				_atomRanges.Remove(rightIntersected.Start);
 				_atomRanges.Add(range.Start, range);
 			}
 		}
