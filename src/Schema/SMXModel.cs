@@ -543,11 +543,11 @@ namespace Autodesk.SMX.Core.Schema
 
         private void RegisterGeomElemCollection<T>(IEnumerable<T> collection, Func<T, Box3D> boxComputing)
         {
-            foreach (var nd in collection)
+            foreach (var elem in collection)
             {
-                var box = boxComputing(nd);
+                var box = boxComputing(elem);
                 if(box.IsEmpty) continue;
-                AddElementToTree(new OctanElement(box, nd));
+                AddElementToTree(new OctanElement(box, elem));
             }
         }
 
@@ -1135,9 +1135,9 @@ namespace Autodesk.SMX.Core.Schema
         private class LoadCombinationsTopologicalSorter
         {
             private Dictionary<int, LoadCombination> LoadCombinationsById;
-            private HashSet<int> V;
-            private List<int> L;
-            private HashSet<int> M;
+            private HashSet<int> unvisitedIds;
+            private List<int> sortedIds;
+            private HashSet<int> visitingIds;
 
             public LoadCombinationsTopologicalSorter(Dictionary<int, LoadCombination> LoadCombinationsById)
             {
@@ -1146,38 +1146,38 @@ namespace Autodesk.SMX.Core.Schema
 
             public IEnumerable<LoadCombination> Compute()
             {
-                V = new(LoadCombinationsById.Keys);
-                L = new();
-                M = new();
-                while (V.Count > 0)
+                unvisitedIds = new(LoadCombinationsById.Keys);
+                sortedIds = new();
+                visitingIds = new();
+                while (unvisitedIds.Count > 0)
                 {
-                    var lcId = V.First();
+                    var lcId = unvisitedIds.First();
                     var lc = LoadCombinationsById[lcId];
                     var acyclic = Visit(lc);
                     if (!acyclic)
                     {
-                        L.Clear();
+                        sortedIds.Clear();
                         break;
                     }
                 }
 
-                return L.Select(lcid => LoadCombinationsById[lcid]);
+                return sortedIds.Select(lcid => LoadCombinationsById[lcid]);
             }
 
             bool Visit(LoadCombination lc)
             {
-                if (M.Contains(lc.Id))
+                if (visitingIds.Contains(lc.Id))
                     return false;
-                if (V.Contains(lc.Id))
+                if (unvisitedIds.Contains(lc.Id))
                 {
-                    M.Add(lc.Id);
+                    visitingIds.Add(lc.Id);
                     foreach (var c in lc.Components)
                         if (LoadCombinationsById.ContainsKey(c.LoadCaseId))
                             if (!Visit(LoadCombinationsById[c.LoadCaseId]))
                                 return false;
-                    M.Remove(lc.Id);
-                    V.Remove(lc.Id);
-                    L.Add(lc.Id);
+                    visitingIds.Remove(lc.Id);
+                    unvisitedIds.Remove(lc.Id);
+                    sortedIds.Add(lc.Id);
                 }
 
                 return true;
