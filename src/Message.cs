@@ -43,7 +43,7 @@ namespace Autodesk.SMX.Core
                 txt = msg.GetType().ToString() + ";" + msg.Type.ToString() + ";" + pgmsg.Action.ToString() + ";" + pgmsg.Count.ToString() + ";";
 
                 if (pgmsg.ElementName != null)
-                    txt += pgmsg.ElementName.ToString();
+                    txt += pgmsg.ElementName;
                 
                 txt += ";";
 
@@ -70,7 +70,7 @@ namespace Autodesk.SMX.Core
                 txt = msg.GetType().ToString() + ";" + msg.Type.ToString();
             }
             if (msg.Data != null)
-                txt = txt + ";" + msg.Data.ToString();
+                txt = txt + ";" + msg.Data;
 
             return txt;
         }
